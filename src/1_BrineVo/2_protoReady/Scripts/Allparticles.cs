@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Allparticles : MonoBehaviour {
+	public static Allparticles instance;
+	public GameObject HealthPowerUpParticle, TimePowerUpParticle, hitfireParticle;
+	void Awake () {
+		instance = this;
+	}
+}
