@@ -22,6 +22,9 @@ public class Menu : MonoBehaviour
 		if (!(PlayerPrefs.HasKey ("SelectedCar"))) {
 			PlayerPrefs.SetInt ("SelectedCar", 1);
 		}
+		if (!(PlayerPrefs.HasKey ("LevelsUnlocked"))) {
+			PlayerPrefs.SetInt ("LevelsUnlocked", 1);
+		}
 		for (int i = 0; i < cars.Length; i++) {
 			cars [i].SetActive (false);
 		}
