@@ -163,7 +163,7 @@ public static class Player
 			Zombie<EnemyZombie> (level, ZombieType.FireZ, new Vector3 (-150, 0, 0)).isfollowpath = true;
 			Zombie<EnemyZombie> (level, ZombieType.NormalEnenmy, new Vector3 (150, 0, 0));
 			Zombie<EnemyZombie> (level, ZombieType.NormalEnenmy, new Vector3 (150, 0, 40));
-			Zombie<EnemyZombie> (level, ZombieType.DeformZ, new Vector3 (-60, 0, -60));
+			Zombie<EnemyZombie> (level, ZombieType.DeformZ, new Vector3 (-100, 0, -100));
 		} else {
 			for (int i = 0; i < 4; i++)
 				Zombie<ZombieMovement> (level, ZombieType.NormalEnenmy, new Vector3 (x, 0, 30 + 30 * i));

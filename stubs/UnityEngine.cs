@@ -424,11 +424,12 @@ namespace UnityEngine
 		static void Touch ()
 		{
 			var colliders = Active.SelectMany (o => o.components.OfType<Collider> ()).Where (c => c.enabled).ToList ();
+			var bodies = colliders.Select (c => c.GetComponent<Rigidbody> () != null).ToList ();
 			var now = new HashSet<(Collider, Collider)> ();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders [i], b = colliders [j];
-					if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody> () != null || b.GetComponent<Rigidbody> () != null)
+					if (a.gameObject != b.gameObject && (bodies [i] || bodies [j])
 					    && Vector3.Distance (a.transform.position, b.transform.position) < a.radius + b.radius)
 						now.Add ((a, b));
 				}

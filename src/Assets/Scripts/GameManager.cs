@@ -461,6 +461,8 @@ public class GameManager : MonoBehaviour {
                 {
                     islevelCompleted = true;
                     LCCam();
+                    Invoke("LevelCompletedParty", 2.00f);
+                    Invoke("LevelCompleted", 5.00f);
                 }
 
 			}
