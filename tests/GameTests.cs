@@ -15,7 +15,14 @@ public class GameTests
 	public GameTests ()
 	{
 		Console.SetOut (log);
+		Start ();
+	}
+
+	// A fresh start with the first level's intro already seen.
+	static void Start ()
+	{
 		Player.Start ();
+		PlayerPrefs.SetInt ("firstTime", 1);
 	}
 
 	static void Run (params string[] lines)
@@ -32,10 +39,10 @@ public class GameTests
 
 	static AudioSource Music { get { return SoundManager.instance.Sources [0]; } }
 
-	// Picks a level from the menu with the intro already seen; the target panel is still up.
+	// Picks a level from the menu; the target panel is still up.
 	static GameManager Level (int level, int unlocked = 0, int car = 1)
 	{
-		Run ("pref firstTime 1", "pref LevelsUnlocked " + Math.Max (level, unlocked), "click Menu PlayBtn",
+		Run ("pref LevelsUnlocked " + Math.Max (level, unlocked), "click Menu PlayBtn",
 			"click carselectionPage SelectCar " + car, "click Menu showLevelsection", "click levelSelectionPage SelectLevel " + level, "wait 0.1");
 		return GameManager.instance;
 	}
@@ -106,7 +113,7 @@ public class GameTests
 		Run ("click Menu showLevelsection", "click levelSelectionPage SelectLevel 2");
 		Assert.Contains ("locked2", log.ToString ());
 		Assert.Equal ("Menu", Engine.scene);
-		Run ("pref firstTime 1", "click levelSelectionPage SelectLevel 1");
+		Run ("click levelSelectionPage SelectLevel 1");
 		Assert.Equal ("Loading", Engine.scene);
 		Run ("wait 0.1");
 		Assert.Equal ("Theme1", Engine.scene);
@@ -403,5 +410,131 @@ public class GameTests
 		Assert.Same (sound, SoundManager.instance);
 		Assert.Single (Engine.Active, o => o.name == "SoundManager");
 		Assert.Equal ("MenuMusic", Music.clip.name);
+	}
+
+	[Fact]
+	public void LevelTableSetsTargetsTimersAndTargetFreeLevels ()
+	{
+		foreach (var (level, target, time, free) in new[] { (1, "1", "UNLIMITED", false), (2, "2", "50", false), (8, "15", "400", true), (13, "10", "UNLIMITED", true) }) {
+			Start ();
+			Level (level);
+			Assert.Equal (":\t\t" + target, TextOf ("TargetCountText"));
+			Assert.Equal (":\t\t" + time, TextOf ("TargetTimeValue"));
+			Assert.Equal (time != "UNLIMITED", Shown ("timertext") && Shown ("timerBG"));
+			Assert.Equal (free, Shown ("InstantiateZombie"));
+			Assert.Equal (level >= 5, Shown ("BlasterPZCam"));
+		}
+	}
+
+	[Fact]
+	public void DamageDependsOnSpeedZombieKindUpgradeAndPower ()
+	{
+		Level (3);
+		Run ("click GameManager CloseTargetPanel", "drive 0 2", "wait 15");
+		Assert.Contains ("collision", log.ToString ());
+		Assert.Equal (2, Zombie<ZombieMovement> (new Vector3 (0, 0, 30)).healthValue);
+		Run ("drive 0 -20", "wait 3");
+		Assert.Equal (1, Zombie<RunnerZombie> (new Vector3 (0, 0, -30)).healthValue);
+		Run ("drive -13 1", "wait 10", "drive 0 20", "wait 1");
+		Assert.Equal (2, Zombie<EnemyZombie> (new Vector3 (-130, 0, 0)).healthValue);
+		Assert.Contains ("BlasterZ", log.ToString ());
+
+		Start ();
+		Run ("pref selectedPart 2", "pref CarupgareStatus1 1");
+		var game = Level (3);
+		Run ("click GameManager CloseTargetPanel", "drive 20 0", "wait 7");
+		Assert.Equal (500, game.Coins);
+		Run ("drive -20 0", "wait 7", "drive 0 20", "wait 1.5");
+		Assert.Equal (1, Zombie<ZombieMovement> (new Vector3 (0, 0, 30)).healthValue);
+		Run ("click GameManager CarPowerEnable", "wait 1");
+		Assert.True (Zombie<ZombieMovement> (new Vector3 (0, 0, 50)).isdead);
+	}
+
+	[Fact]
+	public void CoinsDependOnZombieKindAndOnAPlayedLevel ()
+	{
+		foreach (var (unlocked, coins) in new[] { (3, new[] { 200, 700, 1200 }), (4, new[] { 50, 150, 200 }) }) {
+			Start ();
+			var game = Level (3, unlocked, 3);
+			Run ("click GameManager CloseTargetPanel", "drive 0 20", "wait 1.5");
+			Assert.Equal (coins [0], game.Coins);
+			Run ("drive 0 -20", "wait 3");
+			Assert.Equal (coins [1], game.Coins);
+			Run ("drive 0 20", "wait 1.5", "drive 20 0", "wait 7");
+			Assert.Equal (coins [2], game.Coins);
+		}
+	}
+
+	[Fact]
+	public void DiffLevelMultipliesZombieHealth ()
+	{
+		foreach (var (diff, times) in new[] { (2, 3), (7, 5) }) {
+			Start ();
+			Run ("pref DiffLevel " + diff);
+			Level (3);
+			Assert.Equal (2 * times, Zombie<ZombieMovement> (Vector3.zero).maxHealth);
+			Assert.Equal (2 * times, Zombie<RunnerZombie> (Vector3.zero).healthValue);
+			Assert.Equal (2 * times, Zombie<EnemyZombie> (Vector3.zero).maxHealth);
+		}
+	}
+
+	[Fact]
+	public void IntroPopUpsShowTheirHelp ()
+	{
+		Run ("pref firstTime 0");
+		var game = Level (1);
+		Assert.Empty (Engine.Active.Where (o => o.GetComponent<Enemy> () != null));
+		Run ("click GameManager CloseTargetPanel", "wait 5");
+		Assert.True (Shown ("HelpPopupPage") && Shown ("AccelHelp"));
+		Run ("wait 22.1");
+		Assert.False (Shown ("HelpPopupPage") || game.popUpEnabled);
+		Assert.True ((bool)Zombie<ZombieMovement> (Vector3.zero));
+
+		Start ();
+		Level (2);
+		Run ("click GameManager CloseTargetPanel", "wait 3.1");
+		Assert.True (Shown ("timerPZCam"));
+		Run ("wait 4");
+		Assert.True (Shown ("TImerPHelp") && !Shown ("ingameHud"));
+		Run ("click GameManager closePopUp TImerPHelp");
+		Assert.True (!Shown ("TImerPHelp") && !Shown ("timerPZCam") && Shown ("ingameHud"));
+
+		Start ();
+		Level (4);
+		Run ("click GameManager CloseTargetPanel", "wait 7.1");
+		Assert.True (Shown ("BlasterPZCam") && Shown ("blasterHelp"));
+		Run ("wait 3.5");
+		Assert.True (Shown ("DiffusePZCam") && Shown ("diffuseHelp") && !Shown ("blasterHelp"));
+
+		Start ();
+		Run ("pref selectedPart 2");
+		Level (3);
+		Run ("click GameManager CloseTargetPanel", "wait 3.1");
+		Assert.True (Shown ("powerboosterPHelp"));
+		Run ("wait 3");
+		Assert.False (Shown ("powerboosterPHelp") || GameManager.instance.popUpEnabled);
+		Assert.Equal (1, PlayerPrefs.GetInt ("firstTimeUpCar"));
+	}
+
+	[Fact]
+	public void AttacksSpareAShieldOrAPopUpDentWithDeformAndEmptyHealthFails ()
+	{
+		Level (3);
+		Run ("click GameManager CloseTargetPanel", "drive -20 0", "wait 3.6", "drive 0 0", "wait 60");
+		Assert.True (Zombie<EnemyZombie> (RCC_CarControllerV3.instance.transform.position).Attcking);
+		Assert.Equal (150, PlayerController.instance.health);
+
+		Start ();
+		Level (4);
+		Run ("click GameManager CloseTargetPanel", "wait 75");
+		Assert.True (Zombie<EnemyZombie> (Vector3.zero).Attcking);
+		Assert.Equal (100, PlayerController.instance.health);
+		Assert.DoesNotContain ("DeformtEST", log.ToString ());
+		Run ("click GameManager closePopUp diffuseHelp", "wait 1");
+		Assert.InRange (PlayerController.instance.health, 1, 99);
+		Assert.Contains ("DeformtEST", log.ToString ());
+		Run ("wait 3");
+		Assert.True (Shown ("VideoPanel"));
+		Assert.Equal (0, Time.timeScale);
 	}
 }
