@@ -396,7 +396,6 @@ namespace UnityEngine
 			pressed = new HashSet<KeyCode> ();
 			Time.deltaTime = frameLength * Time.timeScale;
 			time += Time.deltaTime;
-			Awaken ();
 			foreach (var m in Scripts ())
 				if (m.enabled && !m.started && m.gameObject.activeInHierarchy) {
 					m.started = true;
