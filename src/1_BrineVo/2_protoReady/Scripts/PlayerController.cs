@@ -85,6 +85,7 @@ public class PlayerController : MonoBehaviour {
 				print ("BlasterZ");
 				if (isDiffuseEnable == false) {
 					print ("levelfail");
+					health = 0;
 				} else {
 					pup.HealthReduce ();
 				}
@@ -95,6 +96,7 @@ public class PlayerController : MonoBehaviour {
 				if (isDiffuseEnable == false) {
 					GameObject particle = Instantiate (Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity);
 					print ("levelfail");
+					health = 0;
 				} else {
 					pup.HealthReduce ();
 				}
@@ -105,6 +107,7 @@ public class PlayerController : MonoBehaviour {
 				if (isDiffuseEnable == false) {
 					GameObject particle = Instantiate (Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity);
 					print ("levelfail");
+					health = 0;
 				} else {
 					pup.HealthReduce ();
 					isDiffuseEnable = false;
