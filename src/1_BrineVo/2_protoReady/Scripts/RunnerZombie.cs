@@ -21,6 +21,7 @@ public class RunnerZombie : Enemy {
 
 		targetpoints = GameObject.FindGameObjectsWithTag ("TargetPoint");
 		Player = targetpoints [Random.Range(0,targetpoints.Length)].transform;
+		StartCoroutine (navigation ());
 
 
 		if (PlayerPrefs.GetInt ("DiffLevel") == 0) {
@@ -49,7 +50,7 @@ public class RunnerZombie : Enemy {
 			EnemyDead ();
 	
 		}
-		if(agent.remainingDistance<2 )
+		if(agent.remainingDistance<2 && isfollowpath)
 		{
 			Goal=refPoints[Random.Range(0,refPoints.Length)];
 			agent.destination = Goal.position;
