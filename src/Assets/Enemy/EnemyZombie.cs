@@ -107,7 +107,7 @@ public class EnemyZombie : Enemy {
 
 
                     this.transform.LookAt(targetPostition);
-                    if (ZombieAnim.GetInteger("Anim") != 1 && !GameManager.instance.islevelFail && !GameManager.instance.islevelCompleted)
+                    if (ZombieAnim.GetInteger("Anim") != 1 && !GameManager.instance.islevelFail && !GameManager.instance.islevelCompleted && ZombieAnim.GetInteger("Anim") != 2)
                     {
                         ZombieAnim.SetInteger("Anim", 1);
 
@@ -130,7 +130,7 @@ public class EnemyZombie : Enemy {
                 }
                 else
                 {
-                    if (ZombieAnim.GetInteger("Anim") != 0)
+                    if (ZombieAnim.GetInteger("Anim") != 0 && ZombieAnim.GetInteger("Anim") != 2)
                     {
                         ZombieAnim.SetInteger("Anim", 0);
 
