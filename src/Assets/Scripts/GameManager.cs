@@ -231,7 +231,9 @@ public class GameManager : MonoBehaviour {
                 time_to_complete = 300;
                 break;
             case 20:
+            default:
                 isTragetFreeMode = true;
+                levelTarget = 11;
                 isTimerMode = true;
                 time_to_complete = 300;
                 break;
@@ -633,6 +635,7 @@ public class GameManager : MonoBehaviour {
 
 	public void HomePage()
 	{
+		Time.timeScale = 1;
 		Application.LoadLevel ("Menu");
         PlayerPrefs.SetString("GoTOMenu", "Menu");
     }
