@@ -256,6 +256,12 @@ public class GameTests
 		var health = PlayerController.instance.health;
 		Run ("wait 3");
 		Assert.Equal (health, PlayerController.instance.health);
+
+		Start ();
+		Level (3);
+		Run ("click GameManager CloseTargetPanel", "drive 3 -10", "wait 2", "drive 0 0", "wait 3");
+		var runner = Zombie<RunnerZombie> (new Vector3 (0, 0, -30));
+		Assert.InRange (Vector3.Distance (runner.transform.position, RCC_CarControllerV3.instance.transform.position), 0, 5);
 	}
 
 	[Fact]
@@ -344,6 +350,7 @@ public class GameTests
 		Run ("click GameManager HomePage", "wait 0.1");
 		Assert.Equal ("Menu", Engine.scene);
 		Assert.Equal ("Menu", PlayerPrefs.GetString ("GoTOMenu"));
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]
@@ -415,7 +422,7 @@ public class GameTests
 	[Fact]
 	public void LevelTableSetsTargetsTimersAndTargetFreeLevels ()
 	{
-		foreach (var (level, target, time, free) in new[] { (1, "1", "UNLIMITED", false), (2, "2", "50", false), (8, "15", "400", true), (13, "10", "UNLIMITED", true) }) {
+		foreach (var (level, target, time, free) in new[] { (1, "1", "UNLIMITED", false), (2, "2", "50", false), (8, "15", "400", true), (13, "10", "UNLIMITED", true), (20, "11", "300", true), (25, "11", "300", true) }) {
 			Start ();
 			Level (level);
 			Assert.Equal (":\t\t" + target, TextOf ("TargetCountText"));
@@ -438,6 +445,14 @@ public class GameTests
 		Run ("drive -13 1", "wait 10", "drive 0 20", "wait 1");
 		Assert.Equal (2, Zombie<EnemyZombie> (new Vector3 (-130, 0, 0)).healthValue);
 		Assert.Contains ("BlasterZ", log.ToString ());
+		Assert.True (Shown ("VideoPanel"));
+
+		Start ();
+		Level (3);
+		Run ("click GameManager CloseTargetPanel", "drive 20 0", "wait 7");
+		var knocked = Zombie<EnemyZombie> (RCC_CarControllerV3.instance.transform.position);
+		Assert.Equal (1, knocked.healthValue);
+		Assert.Equal (2, knocked.GetComponent<Animator> ().GetInteger ("Anim"));
 
 		Start ();
 		Run ("pref selectedPart 2", "pref CarupgareStatus1 1");
@@ -520,20 +535,22 @@ public class GameTests
 	public void AttacksSpareAShieldOrAPopUpDentWithDeformAndEmptyHealthFails ()
 	{
 		Level (3);
-		Run ("click GameManager CloseTargetPanel", "drive -20 0", "wait 3.6", "drive 0 0", "wait 60");
+		Run ("click GameManager CloseTargetPanel", "drive -20 0", "wait 3.6", "drive 0 0", "wait 46.8");
 		Assert.True (Zombie<EnemyZombie> (RCC_CarControllerV3.instance.transform.position).Attcking);
 		Assert.Equal (150, PlayerController.instance.health);
+		Run ("wait 1");
+		Assert.True (Shown ("VideoPanel"));
 
 		Start ();
 		Level (4);
-		Run ("click GameManager CloseTargetPanel", "wait 75");
+		Run ("click GameManager CloseTargetPanel", "wait 69");
 		Assert.True (Zombie<EnemyZombie> (Vector3.zero).Attcking);
 		Assert.Equal (100, PlayerController.instance.health);
 		Assert.DoesNotContain ("DeformtEST", log.ToString ());
-		Run ("click GameManager closePopUp diffuseHelp", "wait 1");
+		Run ("click GameManager closePopUp diffuseHelp", "wait 0.5");
 		Assert.InRange (PlayerController.instance.health, 1, 99);
 		Assert.Contains ("DeformtEST", log.ToString ());
-		Run ("wait 3");
+		Run ("wait 1");
 		Assert.True (Shown ("VideoPanel"));
 		Assert.Equal (0, Time.timeScale);
 	}
