@@ -21,7 +21,7 @@ public class EnemyZombie : Enemy {
 
     void Start()
     {
-        agent = GetComponent<UnityEngine.AI.NavMeshAgent>();
+        agent = GetComponent<NavMeshAgent>();
         ZombieAnim = GetComponent<Animator>();
 
         targetpoints = GameObject.FindGameObjectsWithTag("TargetPoint");

@@ -94,7 +94,7 @@ public class PlayerController : MonoBehaviour {
 			if (pup.Ztype == ZombieType.FireZ) {
 				print ("FireZ");
 				if (isDiffuseEnable == false) {
-					GameObject particle = Instantiate (Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity);
+					Instantiate (Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity);
 					print ("levelfail");
 					health = 0;
 				} else {
@@ -105,7 +105,7 @@ public class PlayerController : MonoBehaviour {
 			if (pup.Ztype == ZombieType.DeformZ) {
 				print ("FireZ");
 				if (isDiffuseEnable == false) {
-					GameObject particle = Instantiate (Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity);
+					Instantiate (Allparticles.instance.hitfireParticle, collision.contacts[0].point, Quaternion.identity);
 					print ("levelfail");
 					health = 0;
 				} else {
